@@ -1,4 +1,5 @@
-// Stand-in for the game, its engine and its mod loader: only what the mod calls. Nothing is drawn or heard.
+// Stand-in for the game, its engine and its mod loader: only what the mod, its tests and its start call.
+// Nothing is drawn or heard.
 #pragma warning disable CS9113
 using System;
 using System.Collections;
