@@ -40,7 +40,7 @@ namespace Celeste.Mod.FarewellAdvent.Entities {
 
         private void Appear() {
             Sprite.Play("appear");
-            Sprite.Scale = new Vector2(1, 1);
+            Sprite.Scale = Vector2.One;
             Visible = true;
         }
 
