@@ -17,7 +17,7 @@ namespace Celeste.Mod.FarewellAdvent.Entities {
             lightning.Visible = false;
             // Hides the charge effect once its animation ends, because Render draws it by hand
             // while lightningVisible is true.
-            lightning.OnFinish = (string k) => lightningVisible = false;
+            lightning.OnFinish = (string id) => lightningVisible = false;
             // A 30 by 24 box centred on Position, so X and CenterY place the boss's middle.
             Collider = new Hitbox(30f, 24f, -15f, -12f);
             Add(new PlayerCollider(OnPlayer, Collider));
